@@ -46,7 +46,8 @@ namespace _20131004_TicketThinkgeo
         {
             foreach (Feature feature in ((InMemoryFeatureLayer)wpfMap1.FindFeatureLayer("InMem")).InternalFeatures)
             {//Add the feature to the editable layer so that the object can be edited.
-                wpfMap1.EditOverlay.EditShapesLayer.InternalFeatures.Add(feature.Id, feature);
+                if (wpfMap1.EditOverlay.EditShapesLayer.InternalFeatures[feature.Id] == null)
+                    wpfMap1.EditOverlay.EditShapesLayer.InternalFeatures.Add(feature.Id, feature);
             }
             wpfMap1.EditOverlay.CalculateAllControlPoints();//Calculate the control points for making it editable
             wpfMap1.Refresh();
